@@ -48,23 +48,10 @@ namespace BrariVan.Business.SoftwareLicensing
 			if (this._observer != null) this._observer.PostPersistSoftwareLicense(session, o);
 		}
 
-		/// <summary>
-		/// For each id that exists, the View, Add, Modify and Delete flags the credentials hold.
-		/// </summary>
 		public SoftwareLicensePermissionCollection GetSoftwareLicensePermissions(SecurityCredentials credentials, DBSession session, IdCollection ids)
 		{
 			if (this._observer != null) this._observer.PreGetSoftwareLicensePermissions(session, ids);
-			SoftwareLicensePermissionCollection permissions = new SoftwareLicensePermissionCollection();
-			foreach (int id in ids)
-			{
-				if (session.Load<SoftwareLicense>(id) != null)
-				{
-					SoftwareLicensePermission permission = new SoftwareLicensePermission();
-					permission.Id = id;
-					permission.Permission = PermissionsOf(credentials);
-					permissions.Add(permission);
-				}
-			}
+			SoftwareLicensePermissionCollection permissions = GetPermissions<SoftwareLicense, SoftwareLicensePermission, SoftwareLicensePermissionCollection>(credentials, session, ids);
 			if (this._observer != null) this._observer.PostGetSoftwareLicensePermissions(session, ids);
 			return permissions;
 		}

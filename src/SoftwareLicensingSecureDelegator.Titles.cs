@@ -7,7 +7,6 @@ namespace BrariVan.Business.SoftwareLicensing
 	using BrariVan.Core.BOM.SoftwareLicensing;
 	using BrariVan.Core.Credential;
 	using BrariVan.Core.DataAccess;
-	using BrariVan.Core.Security;
 	using BrariVan.Framework.ErrorHandling;
 
 	public partial class SoftwareLicensingSecureDelegator
@@ -261,38 +260,12 @@ namespace BrariVan.Business.SoftwareLicensing
 			return softwareTitles;
 		}
 
-		/// <summary>
-		/// For each id that exists, the View, Add, Modify and Delete flags the credentials hold.
-		/// </summary>
 		public SoftwareTitlePermissionCollection GetSoftwareTitlePermissions(SecurityCredentials credentials, DBSession session, IdCollection ids)
 		{
 			if (this._observer != null) this._observer.PreGetSoftwareTitlePermissions(session, ids);
-			SoftwareTitlePermissionCollection permissions = new SoftwareTitlePermissionCollection();
-			foreach (int id in ids)
-			{
-				if (session.Load<SoftwareTitle>(id) != null)
-				{
-					SoftwareTitlePermission permission = new SoftwareTitlePermission();
-					permission.Id = id;
-					permission.Permission = PermissionsOf(credentials);
-					permissions.Add(permission);
-				}
-			}
+			SoftwareTitlePermissionCollection permissions = GetPermissions<SoftwareTitle, SoftwareTitlePermission, SoftwareTitlePermissionCollection>(credentials, session, ids);
 			if (this._observer != null) this._observer.PostGetSoftwareTitlePermissions(session, ids);
 			return permissions;
-		}
-
-		private static SecurableDataPermission PermissionsOf(SecurityCredentials credentials)
-		{
-			SecurableDataPermission permission = 0;
-			if (credentials != null)
-			{
-				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.ViewTitle)) permission |= SecurableDataPermission.View;
-				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.AddTitle)) permission |= SecurableDataPermission.Add;
-				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.ModifyTitle)) permission |= SecurableDataPermission.Modify;
-				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.DeleteTitle)) permission |= SecurableDataPermission.Delete;
-			}
-			return permission;
 		}
 
 		private static void DeleteAll<T>(DBSession session, List<T> records) where T : BusinessObject

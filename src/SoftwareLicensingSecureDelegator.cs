@@ -109,11 +109,16 @@ namespace BrariVan.Business.SoftwareLicensing
 		}
 
 		/// <summary>
-		/// The exception a job raises when it fails: a validation error, or the job's own error
-		/// code already raised, as it is; any other failure inside the job's error code.
+		/// The exception a job raises when it fails: a missing grant, a validation error, or the
+		/// job's own error code already raised, as it is; any other failure inside the job's error
+		/// code.
 		/// </summary>
 		private static Exception Fail(SoftwareLicensingErrorCode errorCode, Exception cause, params object[] arguments)
 		{
+			if (cause is SecurityException)
+			{
+				return cause;
+			}
 			ErrorCodeException errorCodeException = cause as ErrorCodeException;
 			if (errorCodeException != null
 				&& (errorCodeException.ErrorCode == errorCode || Array.IndexOf(ValidationErrorCodes, errorCodeException.ErrorCode) >= 0))
@@ -297,6 +302,37 @@ namespace BrariVan.Business.SoftwareLicensing
 		private static TInfo ToInfo<TInfo>(NamedObject record) where TInfo : Info, new()
 		{
 			return record == null ? null : ToInfo<TInfo>(record.Id, record.Name);
+		}
+
+		/// <summary>
+		/// For each id of a record that exists, the View, Add, Modify and Delete flags the
+		/// credentials hold.
+		/// </summary>
+		private static TCollection GetPermissions<T, TPermission, TCollection>(SecurityCredentials credentials, DBSession session, IdCollection ids)
+			where T : BusinessObject
+			where TPermission : DataPermission, new()
+			where TCollection : List<TPermission>, new()
+		{
+			SecurableDataPermission granted = 0;
+			if (credentials != null)
+			{
+				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.ViewTitle)) granted |= SecurableDataPermission.View;
+				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.AddTitle)) granted |= SecurableDataPermission.Add;
+				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.ModifyTitle)) granted |= SecurableDataPermission.Modify;
+				if (credentials.IsGranted(SoftwareLicensingSecurableOperations.DeleteTitle)) granted |= SecurableDataPermission.Delete;
+			}
+			TCollection permissions = new TCollection();
+			foreach (int id in ids)
+			{
+				if (session.Load<T>(id) != null)
+				{
+					TPermission permission = new TPermission();
+					permission.Id = id;
+					permission.Permission = granted;
+					permissions.Add(permission);
+				}
+			}
+			return permissions;
 		}
 
 		private static void SaveWorkOrder(DBSession session, string summary)

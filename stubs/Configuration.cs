@@ -92,10 +92,7 @@ namespace BrariVan.Core.Configuration
 	{
 		public ComponentDeploymentSpec(string componentName)
 		{
-			this.ComponentName = componentName;
 		}
-
-		public string ComponentName { get; private set; }
 	}
 
 	/// <summary>
@@ -105,9 +102,6 @@ namespace BrariVan.Core.Configuration
 	{
 		protected OtherComponentConfiguration(string componentName)
 		{
-			this.ComponentName = componentName;
 		}
-
-		public string ComponentName { get; private set; }
 	}
 }

@@ -284,6 +284,9 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 
 			Assert.Empty(observer.Invocations);
 			Assert.Empty(viewer.GetAllActiveSoftwareTitles(this.Session));
+			SoftwareTitle saved = this.NewTitle("Office");
+			Assert.Throws<SecurityException>(() => viewer.GetSoftwareTitle(this.Session, saved.Id, true));
+			Assert.Equal("ann", saved.LockedBy);
 		}
 
 		[Fact]
