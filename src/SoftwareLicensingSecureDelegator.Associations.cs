@@ -38,7 +38,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			this.WorkOnLockedSoftwareTitle(credentials, session, softwareTitleId, delegate(SoftwareTitle softwareTitle)
 			{
 				this.AddMasterItemsToSoftwareTitle(credentials, session, softwareTitle, productIds);
-			}, SoftwareLicensingErrorCode.AddMasterItemsError, softwareTitleId);
+			}, SoftwareLicensingErrorCode.AddMasterItemsError);
 			if (this._observer != null) this._observer.PostAddMasterItemsToSoftwareTitle(session, softwareTitleId, productIds);
 		}
 
@@ -64,7 +64,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			this.WorkOnLockedSoftwareTitle(credentials, session, softwareTitleId, delegate(SoftwareTitle softwareTitle)
 			{
 				this.RemoveMasterItemsFromSoftwareTitle(credentials, session, softwareTitle, products);
-			}, SoftwareLicensingErrorCode.RemoveMasterItemsError, softwareTitleId);
+			}, SoftwareLicensingErrorCode.RemoveMasterItemsError);
 			if (this._observer != null) this._observer.PostRemoveMasterItemsFromSoftwareTitle(session, softwareTitleId, products);
 		}
 
@@ -93,7 +93,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			this.WorkOnLockedSoftwareTitle(credentials, session, softwareTitleId, delegate(SoftwareTitle softwareTitle)
 			{
 				this.AddFilesToSoftwareTitle(credentials, session, softwareTitle, fileIds);
-			}, SoftwareLicensingErrorCode.AddFilesError, softwareTitleId);
+			}, SoftwareLicensingErrorCode.AddFilesError);
 			if (this._observer != null) this._observer.PostAddFilesToSoftwareTitle(session, softwareTitleId, fileIds);
 		}
 
@@ -137,7 +137,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			this.WorkOnLockedSoftwareTitle(credentials, session, softwareTitleId, delegate(SoftwareTitle softwareTitle)
 			{
 				this.AddProgramsToSoftwareTitle(credentials, session, softwareTitle, programIds);
-			}, SoftwareLicensingErrorCode.AddProgramsError, softwareTitleId);
+			}, SoftwareLicensingErrorCode.AddProgramsError);
 			if (this._observer != null) this._observer.PostAddProgramsToSoftwareTitle(session, softwareTitleId, programIds);
 		}
 

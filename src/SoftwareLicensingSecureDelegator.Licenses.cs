@@ -276,7 +276,7 @@ namespace BrariVan.Business.SoftwareLicensing
 				AssetRepresentationCollection assetRepresentations = new AssetRepresentationCollection();
 				assetRepresentations.Add(assetRepresentation);
 				this.RevokeLicense(credentials, session, softwareTitle, assetRepresentations);
-			}, SoftwareLicensingErrorCode.RevokeLicenseError, assetId, softwareTitleId);
+			}, SoftwareLicensingErrorCode.RevokeLicenseError, assetId);
 			if (this._observer != null) this._observer.PostRevokeLicense(session, softwareTitleId, assetId);
 		}
 

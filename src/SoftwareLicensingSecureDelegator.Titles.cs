@@ -179,7 +179,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			this.WorkOnLockedSoftwareTitle(credentials, session, softwareTitleId, delegate(SoftwareTitle softwareTitle)
 			{
 				this.RetireSoftwareTitle(credentials, session, softwareTitle);
-			}, SoftwareLicensingErrorCode.RetireSoftwareTitleError, softwareTitleId);
+			}, SoftwareLicensingErrorCode.RetireSoftwareTitleError);
 			if (this._observer != null) this._observer.PostRetireSoftwareTitle(session, softwareTitleId);
 		}
 

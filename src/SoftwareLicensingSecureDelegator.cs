@@ -189,13 +189,16 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Loads the title and locks it for the caller, does the work, and unlocks it; a title
 		/// another user holds raises PersistSoftwareTitleError. Failures are raised in the job's
-		/// error code.
+		/// error code, with the given arguments followed by the title's name (its id when it could
+		/// not be loaded).
 		/// </summary>
-		private void WorkOnLockedSoftwareTitle(SecurityCredentials credentials, DBSession session, int softwareTitleId, Action<SoftwareTitle> work, SoftwareLicensingErrorCode errorCode, params object[] arguments)
+		private void WorkOnLockedSoftwareTitle(SecurityCredentials credentials, DBSession session, int softwareTitleId, Action<SoftwareTitle> work, SoftwareLicensingErrorCode errorCode, params object[] argumentsBeforeTitle)
 		{
+			object title = softwareTitleId;
 			try
 			{
 				SoftwareTitle softwareTitle = LoadSoftwareTitle(session, softwareTitleId);
+				title = softwareTitle.Name;
 				if (!this.LockSoftwareTitle(credentials, session, softwareTitle))
 				{
 					throw new ErrorCodeException(SoftwareLicensingErrorCode.PersistSoftwareTitleError, null, softwareTitle.Name);
@@ -211,7 +214,9 @@ namespace BrariVan.Business.SoftwareLicensing
 			}
 			catch (Exception ex)
 			{
-				throw Fail(errorCode, ex, arguments);
+				List<object> arguments = new List<object>(argumentsBeforeTitle);
+				arguments.Add(title);
+				throw Fail(errorCode, ex, arguments.ToArray());
 			}
 		}
 

@@ -261,6 +261,7 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 			ErrorCodeException exception = Assert.Throws<ErrorCodeException>(() => this.OtherUser().AddProgramsToSoftwareTitle(this.Session, softwareTitle.Id, Ids(1)));
 
 			Assert.Same(SoftwareLicensingErrorCode.AddProgramsError, exception.ErrorCode);
+			Assert.Equal("Error adding programs to software title: Office", exception.Message);
 			Assert.Same(SoftwareLicensingErrorCode.PersistSoftwareTitleError, ((ErrorCodeException)exception.InnerException).ErrorCode);
 			Assert.Empty(softwareTitle.Programs);
 			Assert.Equal("ann", softwareTitle.LockedBy);
