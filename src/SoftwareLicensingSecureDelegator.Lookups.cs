@@ -189,15 +189,9 @@ namespace BrariVan.Business.SoftwareLicensing
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
 			if (this._observer != null) this._observer.PreDelete(session, softwareLicenseStatusToDelete);
-			foreach (SoftwareLicense license in session.LoadAll<SoftwareLicense>())
-			{
-				if (license.StatusId == softwareLicenseStatusToDelete.Id)
-				{
-					license.StatusId = 0;
-					session.Save(license);
-				}
-			}
-			session.Delete(softwareLicenseStatusToDelete);
+			DeleteLicenseLookup(session, softwareLicenseStatusToDelete,
+				delegate(SoftwareLicense license) { return license.StatusId; },
+				delegate(SoftwareLicense license) { license.StatusId = 0; });
 			if (this._observer != null) this._observer.PostDelete(session, softwareLicenseStatusToDelete);
 		}
 
@@ -298,15 +292,9 @@ namespace BrariVan.Business.SoftwareLicensing
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
 			if (this._observer != null) this._observer.PreDelete(session, softwareLicenseTypeToDelete);
-			foreach (SoftwareLicense license in session.LoadAll<SoftwareLicense>())
-			{
-				if (license.TypeId == softwareLicenseTypeToDelete.Id)
-				{
-					license.TypeId = 0;
-					session.Save(license);
-				}
-			}
-			session.Delete(softwareLicenseTypeToDelete);
+			DeleteLicenseLookup(session, softwareLicenseTypeToDelete,
+				delegate(SoftwareLicense license) { return license.TypeId; },
+				delegate(SoftwareLicense license) { license.TypeId = 0; });
 			if (this._observer != null) this._observer.PostDelete(session, softwareLicenseTypeToDelete);
 		}
 
@@ -416,15 +404,9 @@ namespace BrariVan.Business.SoftwareLicensing
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
 			if (this._observer != null) this._observer.PreDelete(session, softwareLicenseSourceTypeToDelete);
-			foreach (SoftwareLicense license in session.LoadAll<SoftwareLicense>())
-			{
-				if (license.SourceTypeId == softwareLicenseSourceTypeToDelete.Id)
-				{
-					license.SourceTypeId = 0;
-					session.Save(license);
-				}
-			}
-			session.Delete(softwareLicenseSourceTypeToDelete);
+			DeleteLicenseLookup(session, softwareLicenseSourceTypeToDelete,
+				delegate(SoftwareLicense license) { return license.SourceTypeId; },
+				delegate(SoftwareLicense license) { license.SourceTypeId = 0; });
 			if (this._observer != null) this._observer.PostDelete(session, softwareLicenseSourceTypeToDelete);
 		}
 
@@ -499,15 +481,9 @@ namespace BrariVan.Business.SoftwareLicensing
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
 			if (this._observer != null) this._observer.PreDelete(session, softwareLicenseOriginToDelete);
-			foreach (SoftwareLicense license in session.LoadAll<SoftwareLicense>())
-			{
-				if (license.OriginId == softwareLicenseOriginToDelete.Id)
-				{
-					license.OriginId = 0;
-					session.Save(license);
-				}
-			}
-			session.Delete(softwareLicenseOriginToDelete);
+			DeleteLicenseLookup(session, softwareLicenseOriginToDelete,
+				delegate(SoftwareLicense license) { return license.OriginId; },
+				delegate(SoftwareLicense license) { license.OriginId = 0; });
 			if (this._observer != null) this._observer.PostDelete(session, softwareLicenseOriginToDelete);
 		}
 
@@ -519,6 +495,23 @@ namespace BrariVan.Business.SoftwareLicensing
 		private static bool NameMatches(NamedObject record, string name)
 		{
 			return record.Name != null && record.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		/// <summary>
+		/// Clears the lookup from every license that names it, saves those licenses, and deletes
+		/// the lookup.
+		/// </summary>
+		private static void DeleteLicenseLookup(DBSession session, NamedObject lookup, Converter<SoftwareLicense, int> lookupIdOf, Action<SoftwareLicense> clearLookup)
+		{
+			foreach (SoftwareLicense license in session.LoadAll<SoftwareLicense>())
+			{
+				if (lookupIdOf(license) == lookup.Id)
+				{
+					clearLookup(license);
+					session.Save(license);
+				}
+			}
+			session.Delete(lookup);
 		}
 
 		#endregion Lookups
