@@ -101,7 +101,6 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Clears the publisher from every title that names it, then deletes it.
 		/// </summary>
-
 		public void Delete(SecurityCredentials credentials, DBSession session, Publisher publisherToDelete)
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
@@ -184,7 +183,6 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Clears the lookup from every license that names it, then deletes it.
 		/// </summary>
-
 		public void Delete(SecurityCredentials credentials, DBSession session, SoftwareLicenseStatus softwareLicenseStatusToDelete)
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
@@ -287,7 +285,6 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Clears the lookup from every license that names it, then deletes it.
 		/// </summary>
-
 		public void Delete(SecurityCredentials credentials, DBSession session, SoftwareLicenseType softwareLicenseTypeToDelete)
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
@@ -399,7 +396,6 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Clears the lookup from every license that names it, then deletes it.
 		/// </summary>
-
 		public void Delete(SecurityCredentials credentials, DBSession session, SoftwareLicenseSourceType softwareLicenseSourceTypeToDelete)
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);
@@ -476,7 +472,6 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// <summary>
 		/// Clears the lookup from every license that names it, then deletes it.
 		/// </summary>
-
 		public void Delete(SecurityCredentials credentials, DBSession session, SoftwareLicenseOrigin softwareLicenseOriginToDelete)
 		{
 			Demand(credentials, SoftwareLicensingSecurableOperations.DeleteTitle);

@@ -153,8 +153,8 @@ namespace BrariVan.Business.SoftwareLicensing
 		}
 
 		/// <summary>
-		/// Saves a work order for each active title whose usage percent is at or above its critical
-		/// usage percent but that is not over used, and counts them.
+		/// Saves a work order for each active title with valid licenses whose usage percent is at or
+		/// above its critical usage percent but that is not over used, and counts them.
 		/// </summary>
 		public int HandleTitleApproachingCriticalUsageLevel(SecurityCredentials credentials, DBSession session)
 		{
@@ -165,7 +165,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			{
 				foreach (SoftwareTitle softwareTitle in session.LoadAll<SoftwareTitle>())
 				{
-					if (softwareTitle.Active && FillFigures(session, softwareTitle).UsagePercent >= softwareTitle.CriticalUsagePercent && !softwareTitle.OverUsed)
+					if (softwareTitle.Active && FillFigures(session, softwareTitle).ValidLicenseCount > 0 && softwareTitle.UsagePercent >= softwareTitle.CriticalUsagePercent && !softwareTitle.OverUsed)
 					{
 						SaveWorkOrder(session, "Software title '" + softwareTitle.Name + "' is approaching its critical usage level.");
 						criticalCount++;

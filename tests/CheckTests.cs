@@ -84,6 +84,7 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 			SoftwareTitle overUsed = this.NewTitleOnAssets("Viewer", 2);
 			overUsed.CriticalUsagePercent = 80;
 			this.NewLicense(overUsed, "Site", 1);
+			this.NewTitle("Unlicensed");
 
 			Assert.Equal(1, this.Component.HandleTitleApproachingCriticalUsageLevel(this.Session));
 			Assert.Equal("Software title 'Office' is approaching its critical usage level.", Assert.Single(this.Session.LoadAll<WorkOrder>()).Summary);
