@@ -245,6 +245,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			{
 				throw new ErrorCodeException(alreadyAssociatedErrorCode, null, string.Join(", ", heldIds.ToArray()));
 			}
+			CheckLocked(lockedSoftwareTitle, credentials);
 			foreach (int id in ids)
 			{
 				relationships.Add(createRelationship(id));
@@ -258,6 +259,7 @@ namespace BrariVan.Business.SoftwareLicensing
 		private void RemoveRelationships<T>(SecurityCredentials credentials, DBSession session, SoftwareTitle lockedSoftwareTitle, List<T> relationships, List<T> relationshipsToRemove)
 			where T : SoftwareTitleRelationship
 		{
+			CheckLocked(lockedSoftwareTitle, credentials);
 			foreach (T relationshipToRemove in relationshipsToRemove)
 			{
 				T relationship = relationships.Find(delegate(T held) { return held.Id == relationshipToRemove.Id; });

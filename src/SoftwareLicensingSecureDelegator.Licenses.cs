@@ -63,6 +63,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			try
 			{
 				CheckActive(lockedSoftwareTitle);
+				CheckLocked(lockedSoftwareTitle, credentials);
 				softwareLicenseToAdd.SoftwareTitleId = lockedSoftwareTitle.Id;
 				lockedSoftwareTitle.Licenses.Add(softwareLicenseToAdd);
 				this.PersistSoftwareTitle(credentials, session, lockedSoftwareTitle);
@@ -83,6 +84,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			if (this._observer != null) this._observer.PreDeleteSoftwareLicenses(session, lockedSoftwareTitle, softwareLicensesToDelete);
 			try
 			{
+				CheckLocked(lockedSoftwareTitle, credentials);
 				foreach (SoftwareLicense license in softwareLicensesToDelete.ToArray())
 				{
 					lockedSoftwareTitle.Licenses.Remove(license);
@@ -116,6 +118,7 @@ namespace BrariVan.Business.SoftwareLicensing
 				{
 					throw new ErrorCodeException(SoftwareLicensingErrorCode.LicenseAlreadyRetiredError, null, softwareLicenseToRetire.Description);
 				}
+				CheckLocked(lockedSoftwareTitle, credentials);
 				softwareLicenseToRetire.Retired = true;
 				softwareLicenseToRetire.AssociatedAssets.Clear();
 				this.HandleLicenseRetired(credentials, session, softwareLicenseToRetire);
@@ -179,6 +182,7 @@ namespace BrariVan.Business.SoftwareLicensing
 				{
 					throw new ErrorCodeException(SoftwareLicensingErrorCode.CannotEditARetiredLicenseError, null, softwareLicenseToEdit.Description);
 				}
+				CheckLocked(lockedSoftwareTitle, credentials);
 				bool purchaseOrderNumberChanged = softwareLicenseToEdit.PurchaseOrderNumber != editedSoftwareLicense.PurchaseOrderNumber;
 				softwareLicenseToEdit.Description = editedSoftwareLicense.Description;
 				softwareLicenseToEdit.LicenseCount = editedSoftwareLicense.LicenseCount;
@@ -213,6 +217,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			try
 			{
 				CheckActive(lockedSoftwareTitle);
+				CheckLocked(lockedSoftwareTitle, credentials);
 				IdCollection associatedAssetIds = GetAssociatedAssetIds(session, lockedSoftwareTitle);
 				foreach (AssetRepresentation assetRepresentation in assetRepresentationCollection)
 				{
@@ -244,6 +249,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			int assetId = 0;
 			try
 			{
+				CheckLocked(lockedSoftwareTitle, credentials);
 				foreach (AssetRepresentation assetRepresentation in assetRepresentations)
 				{
 					assetId = assetRepresentation.AssetId;
@@ -316,7 +322,8 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		/// <summary>
 		/// Retires the old license and adds a new one with its lookups, purchase order number and
-		/// expiration date, the new description and count, and the assets to reassociate.
+		/// expiration date, the new description and count, and the assets to reassociate; a count
+		/// too small for those assets raises InsufficientLicenseCountError before either is done.
 		/// </summary>
 		private SoftwareLicense ReplaceLicense(SecurityCredentials credentials, DBSession session, SoftwareTitle lockedSoftwareTitle, SoftwareLicense oldLicense, string newLicenseDescription, int licenseCount, AssociatedAssetCollection assetsToReassociate, int parentLicenseId)
 		{
@@ -329,6 +336,10 @@ namespace BrariVan.Business.SoftwareLicensing
 					assetRepresentation.AssetId = associatedAsset.AssetId;
 					assetRepresentations.Add(assetRepresentation);
 				}
+			}
+			if (assetRepresentations.Count > licenseCount)
+			{
+				throw new ErrorCodeException(SoftwareLicensingErrorCode.InsufficientLicenseCountError, null);
 			}
 			this.RetireLicense(credentials, session, lockedSoftwareTitle, oldLicense);
 			SoftwareLicense newLicense = new SoftwareLicense();

@@ -122,10 +122,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			if (this._observer != null) this._observer.PrePersistSoftwareTitle(session, lockedSoftwareTitle);
 			try
 			{
-				if (!IsLockedBy(lockedSoftwareTitle, credentials))
-				{
-					throw new ErrorCodeException(SoftwareLicensingErrorCode.PersistSoftwareTitleError, null, lockedSoftwareTitle.Name);
-				}
+				CheckLocked(lockedSoftwareTitle, credentials);
 				SaveSoftwareTitle(session, lockedSoftwareTitle);
 			}
 			catch (Exception ex)
@@ -162,6 +159,7 @@ namespace BrariVan.Business.SoftwareLicensing
 			try
 			{
 				CheckActive(lockedSoftwareTitle);
+				CheckLocked(lockedSoftwareTitle, credentials);
 				lockedSoftwareTitle.Active = false;
 				this.PersistSoftwareTitle(credentials, session, lockedSoftwareTitle);
 			}

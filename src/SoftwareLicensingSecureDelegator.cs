@@ -142,6 +142,18 @@ namespace BrariVan.Business.SoftwareLicensing
 		}
 
 		/// <summary>
+		/// Raises PersistSoftwareTitleError unless the caller holds the title's lock; a job checks
+		/// it before it changes the title, so a title it may not save is left as it was.
+		/// </summary>
+		private static void CheckLocked(SoftwareTitle softwareTitle, SecurityCredentials credentials)
+		{
+			if (!IsLockedBy(softwareTitle, credentials))
+			{
+				throw new ErrorCodeException(SoftwareLicensingErrorCode.PersistSoftwareTitleError, null, softwareTitle.Name);
+			}
+		}
+
+		/// <summary>
 		/// Loads a title, raising GetSoftwareTitleError when there is none.
 		/// </summary>
 		private static SoftwareTitle LoadSoftwareTitle(DBSession session, int softwareTitleId)

@@ -14,17 +14,22 @@ namespace BrariVan.Core.DataAccess
 	public class DBSession
 	{
 		private readonly Dictionary<Type, SortedDictionary<int, BusinessObject>> _records = new Dictionary<Type, SortedDictionary<int, BusinessObject>>();
+		private readonly Dictionary<Type, int> _lastIds = new Dictionary<Type, int>();
 
 		/// <summary>
-		/// Stores the record; a new record (id 0) gets the next id of its type.
+		/// Stores the record; a new record (id 0) gets the next id of its type, one past the highest
+		/// it has had, so the id of a deleted record is never given again.
 		/// </summary>
 		public void Save(BusinessObject record)
 		{
 			SortedDictionary<int, BusinessObject> records = this.RecordsOf(record.GetType());
+			int lastId;
+			this._lastIds.TryGetValue(record.GetType(), out lastId);
 			if (record.Id == 0)
 			{
-				record.Id = records.Count == 0 ? 1 : Last(records.Keys) + 1;
+				record.Id = lastId + 1;
 			}
+			this._lastIds[record.GetType()] = Math.Max(lastId, record.Id);
 			records[record.Id] = record;
 		}
 
@@ -68,16 +73,6 @@ namespace BrariVan.Core.DataAccess
 				this._records[type] = records;
 			}
 			return records;
-		}
-
-		private static int Last(IEnumerable<int> ids)
-		{
-			int last = 0;
-			foreach (int id in ids)
-			{
-				last = id;
-			}
-			return last;
 		}
 	}
 }

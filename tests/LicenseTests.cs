@@ -116,6 +116,9 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 				new object[] { renewed.Description, renewed.LicenseCount, renewed.PurchaseOrderNumber, renewed.ExpirationDate, renewed.TypeId, renewed.ParentLicenseId });
 			Assert.Equal(new int[] { 1, 2 }, renewed.AssociatedAssets.ConvertAll(delegate(AssociatedAsset asset) { return asset.AssetId; }));
 			Assert.Equal(5, softwareTitle.ValidLicenseCount);
+			AssertError(SoftwareLicensingErrorCode.InsufficientLicenseCountError, () => this.Component.RenewLicense(this.Session, softwareTitle, renewed, "2027", 1, renewed.AssociatedAssets));
+			Assert.False(renewed.Retired);
+			Assert.Equal(2, renewed.AssociatedAssets.Count);
 		}
 
 		[Fact]
@@ -264,6 +267,37 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 			Assert.Same(SoftwareLicensingErrorCode.AddSoftwareLicenseError, exception.ErrorCode);
 			Assert.Equal("Error adding software license Site to software title: Office", exception.Message);
 			Assert.Same(SoftwareLicensingErrorCode.PersistSoftwareTitleError, ((ErrorCodeException)exception.InnerException).ErrorCode);
+			Assert.Empty(softwareTitle.Licenses);
+		}
+
+		[Fact]
+		public void AJobOnATitleTheCallerDoesNotHoldLockedChangesNothing()
+		{
+			SoftwareTitle softwareTitle = this.NewTitleOnAssets("Office", 2);
+			SoftwareLicense license = this.NewLicense(softwareTitle, "Site", 5);
+			this.Component.AssignLicense(this.Session, softwareTitle, Represent(1), license);
+			SoftwareFile file = this.NewRecord<SoftwareFile>("office.exe");
+			ProgramRelationshipCollection programs = new ProgramRelationshipCollection();
+			programs.AddRange(softwareTitle.Programs);
+			SoftwareLicense edited = new SoftwareLicense();
+			edited.Description = "Site 2";
+			this.Component.UnlockSoftwareTitle(this.Session, softwareTitle);
+
+			Assert.Throws<ErrorCodeException>(() => this.Component.RetireSoftwareTitle(this.Session, softwareTitle));
+			Assert.Throws<ErrorCodeException>(() => this.Component.AddFilesToSoftwareTitle(this.Session, softwareTitle, Ids(file.Id)));
+			Assert.Throws<ErrorCodeException>(() => this.Component.RemoveProgramsFromSoftwareTitle(this.Session, softwareTitle, programs));
+			Assert.Throws<ErrorCodeException>(() => this.Component.AssignLicense(this.Session, softwareTitle, Represent(2), license));
+			Assert.Throws<ErrorCodeException>(() => this.Component.RevokeLicense(this.Session, softwareTitle, Represent(1)));
+			Assert.Throws<ErrorCodeException>(() => this.Component.HandleLicenseChanged(this.Session, softwareTitle, license, edited));
+			Assert.Throws<ErrorCodeException>(() => this.Component.RetireLicense(this.Session, softwareTitle, license));
+			Assert.Throws<ErrorCodeException>(() => this.Component.DeleteSoftwareLicenses(this.Session, softwareTitle, softwareTitle.Licenses));
+
+			Assert.True(softwareTitle.Active);
+			Assert.Empty(softwareTitle.Files);
+			Assert.NotNull(this.Component.GetProgramRelationship(this.Session, programs[0].Id));
+			Assert.Equal(new object[] { "Site", false, 1 }, new object[] { license.Description, license.Retired, Assert.Single(license.AssociatedAssets).AssetId });
+			Assert.Same(license, this.Component.GetSoftwareLicense(this.Session, license.Id));
+			Assert.Empty(this.WorkOrderSummaries());
 		}
 
 		[Fact]

@@ -100,6 +100,7 @@ namespace BrariVan.Business.SoftwareLicensing.Tests
 			int programRelationshipId = softwareTitle.Programs[0].Id;
 
 			this.Component.DeleteSoftwareTitle(this.Session, softwareTitle.Id);
+			this.NewTitle("Editor");
 
 			Assert.Null(this.Component.GetSoftwareTitleInfo(this.Session, softwareTitle.Id));
 			Assert.Null(this.Component.GetSoftwareLicense(this.Session, license.Id));
