@@ -83,9 +83,7 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareTitle GetSoftwareTitle(DBSession session, int id, bool lockSoftwareTitle)
 		{
-			SoftwareTitle softwareTitle = this.SecureDelegator.GetSoftwareTitle(_credentials, session, id, lockSoftwareTitle);
-
-			return softwareTitle;
+			return this.SecureDelegator.GetSoftwareTitle(_credentials, session, id, lockSoftwareTitle);
 		}
 
 		public override void DeleteSoftwareTitle(DBSession session, int softwareTitleId)
@@ -177,26 +175,22 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareTitleCollection FindSoftwareTitlesAssociatedWithMasterItem(DBSession session, int masterItemId)
 		{
-			SoftwareTitleCollection softwareTitles = this.SecureDelegator.FindSoftwareTitlesAssociatedWithMasterItem(_credentials, session, masterItemId);
-			return softwareTitles;
+			return this.SecureDelegator.FindSoftwareTitlesAssociatedWithMasterItem(_credentials, session, masterItemId);
 		}
 
 		public override SoftwareTitleCollection GetAllActiveSoftwareTitles(DBSession session)
 		{
-			SoftwareTitleCollection all = this.SecureDelegator.GetAllActiveSoftwareTitles(_credentials, session);
-			return all;
+			return this.SecureDelegator.GetAllActiveSoftwareTitles(_credentials, session);
 		}
 
 		public override IdCollection GetSoftwareTitleIdsAssociatedWithAssets(DBSession session, IdCollection assetIds)
 		{
-			IdCollection softwareTitleIds = this.SecureDelegator.GetSoftwareTitleIdsAssociatedWithAssets(_credentials, session, assetIds);
-			return softwareTitleIds;
+			return this.SecureDelegator.GetSoftwareTitleIdsAssociatedWithAssets(_credentials, session, assetIds);
 		}
 
 		public override IdCollection GetAssetIdsAssociatedWithSoftwareTitles(DBSession session, IdCollection softwareTitleIds)
 		{
-			IdCollection assetIds = this.SecureDelegator.GetAssetIdsAssociatedWithSoftwareTitles(_credentials, session, softwareTitleIds);
-			return assetIds;
+			return this.SecureDelegator.GetAssetIdsAssociatedWithSoftwareTitles(_credentials, session, softwareTitleIds);
 		}
 
 		#endregion SoftwareTitles
@@ -224,9 +218,7 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareLicense RenewLicense(DBSession session, SoftwareTitle lockedSoftwareTitle, SoftwareLicense softwareLicenseToRenew, String newLicenseDescription, int licenseCountToRenew, AssociatedAssetCollection assetsToReassociate)
 		{
-			SoftwareLicense renewedLicense = this.SecureDelegator.RenewLicense(_credentials, session, lockedSoftwareTitle, softwareLicenseToRenew, newLicenseDescription, licenseCountToRenew, assetsToReassociate);
-
-			return renewedLicense;
+			return this.SecureDelegator.RenewLicense(_credentials, session, lockedSoftwareTitle, softwareLicenseToRenew, newLicenseDescription, licenseCountToRenew, assetsToReassociate);
 		}
 
 		/// <summary>
@@ -235,9 +227,7 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareLicense UpgradeLicense(DBSession session, SoftwareTitle lockedSoftwareTitle, SoftwareLicense softwareLicenseToUpgrade, String newLicenseDescription, int licenseCountToUpgrade, AssociatedAssetCollection assetsToReassociate)
 		{
-			SoftwareLicense upgradedLicense = this.SecureDelegator.UpgradeLicense(_credentials, session, lockedSoftwareTitle, softwareLicenseToUpgrade, newLicenseDescription, licenseCountToUpgrade, assetsToReassociate);
-
-			return upgradedLicense;
+			return this.SecureDelegator.UpgradeLicense(_credentials, session, lockedSoftwareTitle, softwareLicenseToUpgrade, newLicenseDescription, licenseCountToUpgrade, assetsToReassociate);
 		}
 
 		public override void HandleLicenseChanged(DBSession session, SoftwareTitle lockedSoftwareTitle, SoftwareLicense softwareLicenseToEdit, SoftwareLicense editedSoftwareLicense)
@@ -271,9 +261,7 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override DataSet GetAvailableAssetsSearchResults(DBSession session, SoftwareTitle softwareTitle, SoftwareLicense softwareLicense, SearchHandler searchHandler)
 		{
-			DataSet availableAssetsSearchResults = this.SecureDelegator.GetAvailableAssetsSearchResults(_credentials, session, softwareTitle, softwareLicense, searchHandler);
-
-			return availableAssetsSearchResults;
+			return this.SecureDelegator.GetAvailableAssetsSearchResults(_credentials, session, softwareTitle, softwareLicense, searchHandler);
 		}
 
 		/// <summary>
@@ -281,65 +269,47 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SearchHandler SearchSoftwareFiles(DBSession session, String searchTerms)
 		{
-			SearchHandler searchHandler = this.SecureDelegator.SearchSoftwareFiles(_credentials, session, searchTerms);
-
-			return searchHandler;
+			return this.SecureDelegator.SearchSoftwareFiles(_credentials, session, searchTerms);
 		}
 
 		public override DataSet GetAvailableSoftwareFilesSearchResults(DBSession session, SoftwareTitle softwareTitle, SearchHandler searchHandler)
 		{
-			DataSet availableSoftwareFilesSearchResults = this.SecureDelegator.GetAvailableSoftwareFilesSearchResults(_credentials, session, softwareTitle, searchHandler);
-
-			return availableSoftwareFilesSearchResults;
+			return this.SecureDelegator.GetAvailableSoftwareFilesSearchResults(_credentials, session, softwareTitle, searchHandler);
 		}
 
 		public override SearchHandler SearchPrograms(DBSession session, String searchTerms)
 		{
-			SearchHandler searchHandler = this.SecureDelegator.SearchPrograms(_credentials, session, searchTerms);
-
-			return searchHandler;
+			return this.SecureDelegator.SearchPrograms(_credentials, session, searchTerms);
 		}
 
 		public override DataSet GetAvailableProgramsSearchResults(DBSession session, SoftwareTitle softwareTitle, SearchHandler searchHandler)
 		{
-			DataSet availableProgramsSearchResults = this.SecureDelegator.GetAvailableProgramsSearchResults(_credentials, session, softwareTitle, searchHandler);
-
-			return availableProgramsSearchResults;
+			return this.SecureDelegator.GetAvailableProgramsSearchResults(_credentials, session, softwareTitle, searchHandler);
 		}
 
 		public override DataSet GetAvailableMasterItemsSearchResults(DBSession session, SoftwareTitle softwareTitle, SearchHandler searchHandler)
 		{
-			DataSet availableMasterItemsSearchResults = this.SecureDelegator.GetAvailableMasterItemsSearchResults(_credentials, session, softwareTitle, searchHandler);
-
-			return availableMasterItemsSearchResults;
+			return this.SecureDelegator.GetAvailableMasterItemsSearchResults(_credentials, session, softwareTitle, searchHandler);
 		}
 
 		public override SearchHandler SearchSoftwareLicenses(DBSession session, String searchTerms)
 		{
-			SearchHandler searchHandler = this.SecureDelegator.SearchSoftwareLicenses(_credentials, session, searchTerms);
-
-			return searchHandler;
+			return this.SecureDelegator.SearchSoftwareLicenses(_credentials, session, searchTerms);
 		}
 
 		public override DataSet GetSoftwareLicenseSearchResults(DBSession session, SearchHandler searchHandler)
 		{
-			DataSet softwareLicenseSearchResults = this.SecureDelegator.GetSoftwareLicenseSearchResults(_credentials, session, searchHandler);
-
-			return softwareLicenseSearchResults;
+			return this.SecureDelegator.GetSoftwareLicenseSearchResults(_credentials, session, searchHandler);
 		}
 
 		public override SearchHandler SearchSoftwareTitles(DBSession session, String searchTerms)
 		{
-			SearchHandler searchHandler = this.SecureDelegator.SearchSoftwareTitles(_credentials, session, searchTerms);
-
-			return searchHandler;
+			return this.SecureDelegator.SearchSoftwareTitles(_credentials, session, searchTerms);
 		}
 
 		public override DataSet GetSoftwareTitleSearchResults(DBSession session, SearchHandler searchHandler)
 		{
-			DataSet softwareTitleSearchResults = this.SecureDelegator.GetSoftwareTitleSearchResults(_credentials, session, searchHandler);
-
-			return softwareTitleSearchResults;
+			return this.SecureDelegator.GetSoftwareTitleSearchResults(_credentials, session, searchHandler);
 		}
 
 		#endregion SoftwareLicenses
@@ -389,30 +359,22 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override int HandleLicenseExpiration(DBSession session)
 		{
-			int handledCount = this.SecureDelegator.HandleLicenseExpiration(_credentials, session);
-
-			return handledCount;
+			return this.SecureDelegator.HandleLicenseExpiration(_credentials, session);
 		}
 
 		public override int HandleLicensePendingExpiration(DBSession session)
 		{
-			int handledCount = this.SecureDelegator.HandleLicensePendingExpiration(_credentials, session);
-
-			return handledCount;
+			return this.SecureDelegator.HandleLicensePendingExpiration(_credentials, session);
 		}
 
 		public override int HandleTitleOverUsed(DBSession session)
 		{
-			int handledCount = this.SecureDelegator.HandleTitleOverUsed(_credentials, session);
-
-			return handledCount;
+			return this.SecureDelegator.HandleTitleOverUsed(_credentials, session);
 		}
 
 		public override int HandleTitleApproachingCriticalUsageLevel(DBSession session)
 		{
-			int handledCount = this.SecureDelegator.HandleTitleApproachingCriticalUsageLevel(_credentials, session);
-
-			return handledCount;
+			return this.SecureDelegator.HandleTitleApproachingCriticalUsageLevel(_credentials, session);
 		}
 
 		public override void HandleLicenseRevoked(DBSession session, SoftwareLicense license, AssociatedAsset asset)
@@ -434,20 +396,17 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareTitle CreateSoftwareTitle(DBSession session, SoftwareTitle o)
 		{
-			SoftwareTitle newSoftwareTitle =  this.SecureDelegator.CreateSoftwareTitle(_credentials, session, o);
-			return newSoftwareTitle;
+			return this.SecureDelegator.CreateSoftwareTitle(_credentials, session, o);
 		}
 
 		public override Boolean LockSoftwareTitle(DBSession session, SoftwareTitle lockableObject)
 		{
-			Boolean isLocked = this.SecureDelegator.LockSoftwareTitle(_credentials, session, lockableObject);
-			return isLocked;
+			return this.SecureDelegator.LockSoftwareTitle(_credentials, session, lockableObject);
 		}
 
 		public override SoftwareTitleInfo GetSoftwareTitleInfo(DBSession session, Object id)
 		{
-			SoftwareTitleInfo softwareTitleInfo = this.SecureDelegator.GetSoftwareTitleInfo(_credentials, session, id);
-			return softwareTitleInfo;
+			return this.SecureDelegator.GetSoftwareTitleInfo(_credentials, session, id);
 		}
 
 		/// <summary>
@@ -456,52 +415,44 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareTitle Convert(DBSession session, SoftwareTitleInfo info)
 		{
-			SoftwareTitle softwareTitle = this.SecureDelegator.Convert(_credentials, session, info);
-			return softwareTitle;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override SoftwareTitleCollection GetAllSoftwareTitlesByName(DBSession session, String titleName)
 		{
-			SoftwareTitleCollection softwareTitleCollection = this.SecureDelegator.GetAllSoftwareTitlesByName(_credentials, session, titleName);
-			return softwareTitleCollection;
+			return this.SecureDelegator.GetAllSoftwareTitlesByName(_credentials, session, titleName);
 		}
 
 		public override Boolean UnlockSoftwareTitle(DBSession session, SoftwareTitle lockableObject)
 		{
 			// The variable name suggests a lock state, but the value returned is whatever
 			// UnlockSoftwareTitle on the delegator returns.
-			Boolean isLocked = this.SecureDelegator.UnlockSoftwareTitle(_credentials, session, lockableObject);
-			return isLocked;
+			return this.SecureDelegator.UnlockSoftwareTitle(_credentials, session, lockableObject);
 		}
 
 		public override SoftwareTitleInfoCollection GetSoftwareTitleInfosForIds(DBSession session, IdCollection ids)
 		{
-			SoftwareTitleInfoCollection softwareTitleInfos = this.SecureDelegator.GetSoftwareTitleInfosForIds(_credentials, session, ids);
-			return softwareTitleInfos;
+			return this.SecureDelegator.GetSoftwareTitleInfosForIds(_credentials, session, ids);
 		}
 
 		public override SoftwareTitlePermissionCollection GetSoftwareTitlePermissions(DBSession session, IdCollection ids)
 		{
-			SoftwareTitlePermissionCollection softwareTitlePermissionCollection = this.SecureDelegator.GetSoftwareTitlePermissions(_credentials, session, ids);
-			return softwareTitlePermissionCollection;
+			return this.SecureDelegator.GetSoftwareTitlePermissions(_credentials, session, ids);
 		}
 
 		public override SoftwareLicense GetSoftwareLicense(DBSession session, Object id)
 		{
-			SoftwareLicense softwareLicense = this.SecureDelegator.GetSoftwareLicense(_credentials, session, id);
-			return softwareLicense;
+			return this.SecureDelegator.GetSoftwareLicense(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseInfo GetSoftwareLicenseInfo(DBSession session, Object id)
 		{
-			SoftwareLicenseInfo softwareLicenseInfo = this.SecureDelegator.GetSoftwareLicenseInfo(_credentials, session, id);
-			return softwareLicenseInfo;
+			return this.SecureDelegator.GetSoftwareLicenseInfo(_credentials, session, id);
 		}
 
 		public override SoftwareLicense Convert(DBSession session, SoftwareLicenseInfo info)
 		{
-			SoftwareLicense softwareLicense = this.SecureDelegator.Convert(_credentials, session, info);
-			return softwareLicense;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override void PersistSoftwareLicense(DBSession session, SoftwareLicense o)
@@ -511,14 +462,12 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override Publisher CreatePublisher(DBSession session, Publisher o)
 		{
-			Publisher newPublisher = this.SecureDelegator.CreatePublisher(_credentials, session, o);
-			return newPublisher;
+			return this.SecureDelegator.CreatePublisher(_credentials, session, o);
 		}
 
 		public override Publisher GetPublisher(DBSession session, Object id)
 		{
-			Publisher publisher = this.SecureDelegator.GetPublisher(_credentials, session, id);
-			return publisher;
+			return this.SecureDelegator.GetPublisher(_credentials, session, id);
 		}
 
 		public override void PersistPublisher(DBSession session, Publisher o)
@@ -528,32 +477,27 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override Publisher Convert(DBSession session, PublisherInfo info)
 		{
-			Publisher publisher = this.SecureDelegator.Convert(_credentials, session, info);
-			return publisher;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override PublisherInfo GetPublisherInfo(DBSession session, Object id)
 		{
-			PublisherInfo info = this.SecureDelegator.GetPublisherInfo(_credentials, session, id);
-			return info;
+			return this.SecureDelegator.GetPublisherInfo(_credentials, session, id);
 		}
 
 		public override PublisherInfoCollection GetAllPublisherInfos(DBSession session)
 		{
-			PublisherInfoCollection allPublisherInfos = this.SecureDelegator.GetAllPublisherInfos(_credentials, session);
-			return allPublisherInfos;
+			return this.SecureDelegator.GetAllPublisherInfos(_credentials, session);
 		}
 
 		public override PublisherCollection GetAllPublishers(DBSession session)
 		{
-			PublisherCollection allPublishers = this.SecureDelegator.GetAllPublishers(_credentials, session);
-			return allPublishers;
+			return this.SecureDelegator.GetAllPublishers(_credentials, session);
 		}
 
 		public override PublisherCollection FindPublishersByName(DBSession session, String name)
 		{
-			PublisherCollection publishers = this.SecureDelegator.FindPublishersByName(_credentials, session, name);
-			return publishers;
+			return this.SecureDelegator.FindPublishersByName(_credentials, session, name);
 		}
 
 		public override void DeletePublisher(DBSession session, Publisher o)
@@ -563,44 +507,37 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareLicenseStatus CreateSoftwareLicenseStatus(DBSession session, SoftwareLicenseStatus o)
 		{
-			SoftwareLicenseStatus status = this.SecureDelegator.CreateSoftwareLicenseStatus(_credentials, session, o);
-			return status;
+			return this.SecureDelegator.CreateSoftwareLicenseStatus(_credentials, session, o);
 		}
 
 		public override SoftwareLicenseStatus GetSoftwareLicenseStatus(DBSession session, Object id)
 		{
-			SoftwareLicenseStatus softwareLicenseStatus = this.SecureDelegator.GetSoftwareLicenseStatus(_credentials, session, id);
-			return softwareLicenseStatus;
+			return this.SecureDelegator.GetSoftwareLicenseStatus(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseStatus Convert(DBSession session, SoftwareLicenseStatusInfo info)
 		{
-			SoftwareLicenseStatus softwareLicenseStatus = this.SecureDelegator.Convert(_credentials, session, info);
-			return softwareLicenseStatus;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override SoftwareLicenseStatusInfo GetSoftwareLicenseStatusInfo(DBSession session, Object id)
 		{
-			SoftwareLicenseStatusInfo info = this.SecureDelegator.GetSoftwareLicenseStatusInfo(_credentials, session, id);
-			return info;
+			return this.SecureDelegator.GetSoftwareLicenseStatusInfo(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseStatusInfoCollection GetAllSoftwareLicenseStatusInfos(DBSession session)
 		{
-			SoftwareLicenseStatusInfoCollection allSoftwareLicenseStatusInfos = this.SecureDelegator.GetAllSoftwareLicenseStatusInfos(_credentials, session);
-			return allSoftwareLicenseStatusInfos;
+			return this.SecureDelegator.GetAllSoftwareLicenseStatusInfos(_credentials, session);
 		}
 
 		public override SoftwareLicenseStatusCollection GetAllSoftwareLicenseStatus(DBSession session)
 		{
-			SoftwareLicenseStatusCollection allSoftwareLicenseStatus = this.SecureDelegator.GetAllSoftwareLicenseStatus(_credentials, session);
-			return allSoftwareLicenseStatus;
+			return this.SecureDelegator.GetAllSoftwareLicenseStatus(_credentials, session);
 		}
 
 		public override SoftwareLicenseType CreateSoftwareLicenseType(DBSession session, SoftwareLicenseType o)
 		{
-			SoftwareLicenseType type = this.SecureDelegator.CreateSoftwareLicenseType(_credentials, session, o);
-			return type;
+			return this.SecureDelegator.CreateSoftwareLicenseType(_credentials, session, o);
 		}
 
 		/// <summary>
@@ -608,14 +545,12 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareLicenseType GetSoftwareLicenseTypes(DBSession session, Object id)
 		{
-			SoftwareLicenseType types = this.SecureDelegator.GetSoftwareLicenseTypes(_credentials, session, id);
-			return types;
+			return this.SecureDelegator.GetSoftwareLicenseTypes(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseType Convert(DBSession session, SoftwareLicenseTypeInfo info)
 		{
-			SoftwareLicenseType licenseType = this.SecureDelegator.Convert(_credentials, session, info);
-			return licenseType;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override void PersistSoftwareLicenseType(DBSession session, SoftwareLicenseType o)
@@ -625,26 +560,22 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareLicenseTypeInfo GetSoftwareLicenseTypeInfo(DBSession session, Object id)
 		{
-			SoftwareLicenseTypeInfo info = this.SecureDelegator.GetSoftwareLicenseTypeInfo(_credentials, session, id);
-			return info;
+			return this.SecureDelegator.GetSoftwareLicenseTypeInfo(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseTypeInfoCollection GetAllSoftwareLicenseTypeInfos(DBSession session)
 		{
-			SoftwareLicenseTypeInfoCollection allSoftwareLicenseTypeInfos = this.SecureDelegator.GetAllSoftwareLicenseTypeInfos(_credentials, session);
-			return allSoftwareLicenseTypeInfos;
+			return this.SecureDelegator.GetAllSoftwareLicenseTypeInfos(_credentials, session);
 		}
 
 		public override SoftwareLicenseTypeCollection GetAllSoftwareLicenseTypes(DBSession session)
 		{
-			SoftwareLicenseTypeCollection allSoftwareLicenseTypes = this.SecureDelegator.GetAllSoftwareLicenseTypes(_credentials, session);
-			return allSoftwareLicenseTypes;
+			return this.SecureDelegator.GetAllSoftwareLicenseTypes(_credentials, session);
 		}
 
 		public override SoftwareLicenseTypeCollection FindSoftwareLicenseTypesByName(DBSession session, String name)
 		{
-			SoftwareLicenseTypeCollection types = this.SecureDelegator.FindSoftwareLicenseTypesByName(_credentials, session, name);
-			return types;
+			return this.SecureDelegator.FindSoftwareLicenseTypesByName(_credentials, session, name);
 		}
 
 		public override void DeleteSoftwareLicenseType(DBSession session, SoftwareLicenseType o)
@@ -654,14 +585,12 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareLicensePermissionCollection GetSoftwareLicensePermissions(DBSession session, IdCollection ids)
 		{
-			SoftwareLicensePermissionCollection softwareLicensePermissionCollection = this.SecureDelegator.GetSoftwareLicensePermissions(_credentials, session, ids);
-			return softwareLicensePermissionCollection;
+			return this.SecureDelegator.GetSoftwareLicensePermissions(_credentials, session, ids);
 		}
 
 		public override SoftwareLicenseSourceType CreateSoftwareLicenseSourceType(DBSession session, SoftwareLicenseSourceType o)
 		{
-			SoftwareLicenseSourceType sourceType = this.SecureDelegator.CreateSoftwareLicenseSourceType(_credentials, session, o);
-			return sourceType;
+			return this.SecureDelegator.CreateSoftwareLicenseSourceType(_credentials, session, o);
 		}
 
 		/// <summary>
@@ -670,14 +599,12 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareLicenseSourceType GetSoftwareLicenseSourceTypes(DBSession session, Object id)
 		{
-			SoftwareLicenseSourceType sourceTypes = this.SecureDelegator.GetSoftwareLicenseSourceTypes(_credentials, session, id);
-			return sourceTypes;
+			return this.SecureDelegator.GetSoftwareLicenseSourceTypes(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseSourceType Convert(DBSession session, SoftwareLicenseSourceTypeInfo info)
 		{
-			SoftwareLicenseSourceType softwareLicenseSourceType = this.SecureDelegator.Convert(_credentials, session, info);
-			return softwareLicenseSourceType;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override void PersistSoftwareLicenseSourceType(DBSession session, SoftwareLicenseSourceType o)
@@ -687,26 +614,22 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareLicenseSourceTypeInfo GetSoftwareLicenseSourceTypeInfo(DBSession session, Object id)
 		{
-			SoftwareLicenseSourceTypeInfo info = this.SecureDelegator.GetSoftwareLicenseSourceTypeInfo(_credentials, session, id);
-			return info;
+			return this.SecureDelegator.GetSoftwareLicenseSourceTypeInfo(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseSourceTypeInfoCollection GetAllSoftwareLicenseSourceTypeInfos(DBSession session)
 		{
-			SoftwareLicenseSourceTypeInfoCollection allSoftwareLicenseSourceTypeInfos = this.SecureDelegator.GetAllSoftwareLicenseSourceTypeInfos(_credentials, session);
-			return allSoftwareLicenseSourceTypeInfos;
+			return this.SecureDelegator.GetAllSoftwareLicenseSourceTypeInfos(_credentials, session);
 		}
 
 		public override SoftwareLicenseSourceTypeCollection GetAllSoftwareLicenseSourceTypes(DBSession session)
 		{
-			SoftwareLicenseSourceTypeCollection allSoftwareLicenseSourceTypes = this.SecureDelegator.GetAllSoftwareLicenseSourceTypes(_credentials, session);
-			return allSoftwareLicenseSourceTypes;
+			return this.SecureDelegator.GetAllSoftwareLicenseSourceTypes(_credentials, session);
 		}
 
 		public override SoftwareLicenseSourceTypeCollection FindSoftwareLicenseSourceTypesByName(DBSession session, String name)
 		{
-			SoftwareLicenseSourceTypeCollection types = this.SecureDelegator.FindSoftwareLicenseSourceTypesByName(_credentials, session, name);
-			return types;
+			return this.SecureDelegator.FindSoftwareLicenseSourceTypesByName(_credentials, session, name);
 		}
 
 		public override void DeleteSoftwareLicenseSourceType(DBSession session, SoftwareLicenseSourceType o)
@@ -716,14 +639,12 @@ namespace BrariVan.Business.SoftwareLicensing
 
 		public override SoftwareLicenseSourceType GetSoftwareLicenseSourceType(DBSession session, Object id)
 		{
-			SoftwareLicenseSourceType type = this.SecureDelegator.GetSoftwareLicenseSourceType(_credentials, session, id);
-			return type;
+			return this.SecureDelegator.GetSoftwareLicenseSourceType(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseOrigin CreateSoftwareLicenseOrigin(DBSession session, SoftwareLicenseOrigin o)
 		{
-			SoftwareLicenseOrigin origin = this.SecureDelegator.CreateSoftwareLicenseOrigin(_credentials, session, o);
-			return origin;
+			return this.SecureDelegator.CreateSoftwareLicenseOrigin(_credentials, session, o);
 		}
 
 		/// <summary>
@@ -731,56 +652,47 @@ namespace BrariVan.Business.SoftwareLicensing
 		/// </summary>
 		public override SoftwareLicenseOrigin GetSoftwareLicenseOrigins(DBSession session, Object id)
 		{
-			SoftwareLicenseOrigin origins = this.SecureDelegator.GetSoftwareLicenseOrigins(_credentials, session, id);
-			return origins;
+			return this.SecureDelegator.GetSoftwareLicenseOrigins(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseOrigin Convert(DBSession session, SoftwareLicenseOriginInfo info)
 		{
-			SoftwareLicenseOrigin softwareLicenseOrigin = this.SecureDelegator.Convert(_credentials, session, info);
-			return softwareLicenseOrigin;
+			return this.SecureDelegator.Convert(_credentials, session, info);
 		}
 
 		public override SoftwareLicenseOriginInfo GetSoftwareLicenseOriginInfo(DBSession session, Object id)
 		{
-			SoftwareLicenseOriginInfo info = this.SecureDelegator.GetSoftwareLicenseOriginInfo(_credentials, session, id);
-			return info;
+			return this.SecureDelegator.GetSoftwareLicenseOriginInfo(_credentials, session, id);
 		}
 
 		public override SoftwareLicenseOriginInfoCollection GetAllSoftwareLicenseOriginInfos(DBSession session)
 		{
-			SoftwareLicenseOriginInfoCollection allSoftwareLicenseOriginInfos = this.SecureDelegator.GetAllSoftwareLicenseOriginInfos(_credentials, session);
-			return allSoftwareLicenseOriginInfos;
+			return this.SecureDelegator.GetAllSoftwareLicenseOriginInfos(_credentials, session);
 		}
 
 		public override SoftwareLicenseOriginCollection GetAllSoftwareLicenseOrigins(DBSession session)
 		{
-			SoftwareLicenseOriginCollection allSoftwareLicenseOrigins = this.SecureDelegator.GetAllSoftwareLicenseOrigins(_credentials, session);
-			return allSoftwareLicenseOrigins;
+			return this.SecureDelegator.GetAllSoftwareLicenseOrigins(_credentials, session);
 		}
 
 		public override ProductRelationship GetProductRelationship(DBSession session, Object id)
 		{
-			ProductRelationship productRelationship = this.SecureDelegator.GetProductRelationship(_credentials, session, id);
-			return productRelationship;
+			return this.SecureDelegator.GetProductRelationship(_credentials, session, id);
 		}
 
 		public override FileRelationship GetFileRelationship(DBSession session, Object id)
 		{
-			FileRelationship fileRelationship = this.SecureDelegator.GetFileRelationship(_credentials, session, id);
-			return fileRelationship;
+			return this.SecureDelegator.GetFileRelationship(_credentials, session, id);
 		}
 
 		public override ProgramRelationship GetProgramRelationship(DBSession session, Object id)
 		{
-			ProgramRelationship programRelationship = this.SecureDelegator.GetProgramRelationship(_credentials, session, id);
-			return programRelationship;
+			return this.SecureDelegator.GetProgramRelationship(_credentials, session, id);
 		}
 
 		public override AssetRelationship GetAssetRelationship(DBSession session, Object id)
 		{
-			AssetRelationship assetRelationship = this.SecureDelegator.GetAssetRelationship(_credentials, session, id);
-			return assetRelationship;
+			return this.SecureDelegator.GetAssetRelationship(_credentials, session, id);
 		}
 
 		/// <summary>
